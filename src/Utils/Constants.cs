@@ -1,0 +1,41 @@
+using CommunityToolkit.Maui.Animations;
+using CommunityToolkit.Maui.Core;
+using Microsoft.Maui.Storage;
+using System;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace MINOVO.Utils
+{
+    public class Constants
+    {
+
+        // Constants to locate Database
+        public const string DatabaseFileName = "database.sqlite";
+        public const SQLite.SQLiteOpenFlags Flags = SQLite.SQLiteOpenFlags.ReadWrite | SQLite.SQLiteOpenFlags.Create | SQLite.SQLiteOpenFlags.SharedCache;
+        public static string DatabasePath => Path.Combine(FileSystem.AppDataDirectory, DatabaseFileName);
+
+        public static async Task CopyDatabaseIfNotExistsAsync()
+        {
+            // Copies only on first run; an existing database file is never overwritten by the
+            // packaged one.
+            if (!File.Exists(DatabasePath))
+            {
+                try
+                {
+                    using var stream = await FileSystem.OpenAppPackageFileAsync(DatabaseFileName);
+                    // File.Create truncates any file at this path before the copy starts.
+                    using var newStream = File.Create(DatabasePath);
+
+                    await stream.CopyToAsync(newStream);
+                }
+                catch (Exception ex)
+                {
+                    // A failed copy can leave a partial file behind, and the existence check above
+                    // then skips it on later runs.
+                    Console.WriteLine("Erreur lors de la copie de la base de données : " + ex.Message);
+                }
+            }
+        }
+    }
+}
