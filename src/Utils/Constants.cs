@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Animations;
-using CommunityToolkit.Maui.Core;
 using Microsoft.Maui.Storage;
 using System;
 using System.IO;
@@ -14,6 +12,11 @@ namespace MINOVO.Utils
         public const string DatabaseFileName = "database.sqlite";
         public const SQLite.SQLiteOpenFlags Flags = SQLite.SQLiteOpenFlags.ReadWrite | SQLite.SQLiteOpenFlags.Create | SQLite.SQLiteOpenFlags.SharedCache;
         public static string DatabasePath => Path.Combine(FileSystem.AppDataDirectory, DatabaseFileName);
+
+        // Addresses of the daily-content service and of the connectivity probe, each overridable
+        // from the environment.
+        public static string DailyServiceBaseAddress => Environment.GetEnvironmentVariable("MINOVO_DAILY_SERVICE_URL") ?? "https://daily-songs.example";
+        public static string ConnectivityProbeUrl => Environment.GetEnvironmentVariable("MINOVO_CONNECTIVITY_PROBE_URL") ?? "https://clients3.google.com/generate_204";
 
         public static async Task CopyDatabaseIfNotExistsAsync()
         {

@@ -331,7 +331,7 @@ namespace MINOVO.ViewModels
             };
         }
 
-        public string SelectedFilter { get => selectedFilter; set { if (selectedFilter != value) { selectedFilter = value; OnPropertyChanged(nameof(selectedFilter)); FilterByReference(selectedFilter); } } }
+        public string SelectedFilter { get => selectedFilter; set { if (selectedFilter != value) { selectedFilter = value; OnPropertyChanged(nameof(SelectedFilter)); FilterByReference(selectedFilter); } } }
         public Command<string> FilterCommand { get; }
 
         public event PropertyChangedEventHandler? PropertyChanged;

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Microsoft.Maui.Controls;
 using MINOVO.Models;
-using MINOVO.Services;
 using MINOVO.ViewModels;
 using Font = Microsoft.Maui.Font;
 

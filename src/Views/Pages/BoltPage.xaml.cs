@@ -1,10 +1,5 @@
 using System.Linq.Expressions;
-using MINOVO.Data.Models;
 using MINOVO.Helpers;
-using MINOVO.Resources.Styles;
-using MINOVO.Services;
-using MINOVO.Views.Modals;
-using CommunityToolkit.Maui.Converters;
 using CommunityToolkit.Maui.Extensions;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Media;

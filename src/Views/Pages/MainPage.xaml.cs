@@ -1,8 +1,5 @@
-using MINOVO.Features.ColorChange.Themes;
 using MINOVO.Views.Layout.Controls;
-using MINOVO.Data.Services;
 using System.Net;
-using UraniumUI.Pages;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Networking;
 using MINOVO.Views.Popups;
@@ -74,7 +71,7 @@ public partial class MainPage : ContentPage
         {
             using var client = new HttpClient();
             client.Timeout = TimeSpan.FromSeconds(5);
-            var request = await client.GetAsync("https://clients3.google.com/generate_204");
+            var request = await client.GetAsync(MINOVO.Utils.Constants.ConnectivityProbeUrl);
             return request.StatusCode == HttpStatusCode.NoContent;
         }
         catch

@@ -115,7 +115,7 @@ public partial class DailyLG_CV : ContentView
             client.Timeout = TimeSpan.FromSeconds(5);
             // Any failure or timeout here counts as offline, and only a 204 reply counts as
             // online, so a portal answering with 200 or a redirect routes to the cached copy.
-            var response = await client.GetAsync("https://clients3.google.com/generate_204");
+            var response = await client.GetAsync(MINOVO.Utils.Constants.ConnectivityProbeUrl);
             return response.StatusCode == System.Net.HttpStatusCode.NoContent;
         }
         catch

@@ -48,7 +48,7 @@ namespace MINOVO.Views.Layout.Controls
                 // redirect or any other status falls back to local data.
                 using var client = new HttpClient();
                 client.Timeout = TimeSpan.FromSeconds(5);
-                var response = await client.GetAsync("https://clients3.google.com/generate_204");
+                var response = await client.GetAsync(MINOVO.Utils.Constants.ConnectivityProbeUrl);
                 return response.StatusCode == System.Net.HttpStatusCode.NoContent;
             }
             catch

@@ -187,7 +187,7 @@ public partial class VideoSuggestionCV : ContentView, INotifyPropertyChanged
         {
             using var client = new HttpClient();
             client.Timeout = TimeSpan.FromSeconds(5);
-            var response = await client.GetAsync("https://clients3.google.com/generate_204");
+            var response = await client.GetAsync(MINOVO.Utils.Constants.ConnectivityProbeUrl);
             return response.StatusCode == System.Net.HttpStatusCode.NoContent;
         }
         catch

@@ -1,0 +1,14 @@
+using MINOVO.APIs.DailyContentService;
+using MINOVO.Utils;
+using Refit;
+
+namespace MINOVO.APIs.MINOVO.APIs
+{
+    /// <summary>
+    /// The Refit client of the daily-content service, at the base address setting.
+    /// </summary>
+    public static class DailyApiClient
+    {
+        public static IDailyService DailyService { get; } = RestService.For<IDailyService>(Constants.DailyServiceBaseAddress);
+    }
+}
