@@ -105,7 +105,7 @@ sealed class PhoneLauncher : ILauncher
 /// </summary>
 sealed class PhoneConnectivity : IConnectivity
 {
-    static readonly IWebProxy online = HttpClient.DefaultProxy;
+    readonly IWebProxy online = HttpClient.DefaultProxy;
 
     public NetworkAccess NetworkAccess { get; private set; } = NetworkAccess.Internet;
     public IEnumerable<ConnectionProfile> ConnectionProfiles => NetworkAccess == NetworkAccess.Internet ? [ConnectionProfile.WiFi] : [];

@@ -43,11 +43,23 @@ sealed class PhoneSession : IDisposable
         return Screen = ReadScreen();
     }
 
-    /// <summary>The number the screen gives the first line holding this text.</summary>
+    /// <summary>
+    /// The number of the first line holding this text, or of the numbered element around it.
+    /// </summary>
     public string Number(string text)
     {
-        var line = Screen.Split('\n').First(l => l.Contains(text) && l.TrimStart().StartsWith('['));
-        return line.TrimStart().Substring(1, line.TrimStart().IndexOf(']') - 1);
+        var lines = Screen.Split('\n');
+        var at = Array.FindIndex(lines, l => l.Contains(text));
+        var indent = int.MaxValue;
+        for (var i = at; i >= 0; i--)
+        {
+            var line = lines[i].TrimStart();
+            var depth = lines[i].Length - line.Length;
+            if (line.StartsWith('[') && char.IsDigit(line[1]) && (i == at || depth < indent))
+                return line.Substring(1, line.IndexOf(']') - 1);
+            indent = Math.Min(indent, depth);
+        }
+        throw new InvalidOperationException($"nothing to use at \"{text}\"");
     }
 
     public string Tap(string text) => Do("tap " + Number(text));
