@@ -10,7 +10,7 @@ using Microsoft.Maui.Storage;
 
 namespace Phone;
 
-static class DeviceServices
+public static class DeviceServices
 {
     public static PhoneConnectivity Install(string dataFolder)
     {
@@ -103,7 +103,7 @@ sealed class PhoneLauncher : ILauncher
 /// The network switch. Off, it also makes every new HTTP connection fail, as a phone without
 /// network does.
 /// </summary>
-sealed class PhoneConnectivity : IConnectivity
+public sealed class PhoneConnectivity : IConnectivity
 {
     readonly IWebProxy online = HttpClient.DefaultProxy;
 

@@ -33,8 +33,9 @@ public sealed class Phone
             var mauiApp = MINOVO.MauiProgram.CreateMauiApp();
             var context = new MauiContext(mauiApp.Services);
             var app = (IApplication)mauiApp.Services.GetRequiredService<IApplication>();
+            app.Handler = new Handler<IApplication>(context);
             window = (Window)app.CreateWindow(new ActivationState(context));
-            window.Handler = new WindowHandler(context);
+            window.Handler = new Handler<IWindow>(context);
             return Appear();
         });
         Thread.Sleep(Settle);
@@ -157,21 +158,23 @@ public sealed class Phone
         screen.AppendLine($"=== {page.GetType().Name} ({route}) theme {Application.Current!.RequestedTheme} ===");
         if (Shell.Current != null && Shell.GetTabBarIsVisible(page))
             screen.AppendLine("tabs: " + string.Join(" | ", Shell.Current.CurrentItem.Items.Select(s => s == Shell.Current.CurrentItem.CurrentItem ? $"*{s.Title}*" : s.Title)));
-        Draw(page, screen, "");
-        foreach (var popup in Popup.Open.ToList())
+        // A popup covers the page: only the popup on top can be used.
+        var popups = Popup.Open.ToList();
+        Draw(page, screen, "", popups.Count == 0);
+        foreach (var popup in popups)
         {
             screen.AppendLine($"--- popup {popup.GetType().Name} ---");
-            Draw(popup, screen, "");
+            Draw(popup, screen, "", popup == popups[^1]);
         }
         screen.Append("===");
         return screen.ToString();
     });
 
-    void Draw(Element element, StringBuilder screen, string indent)
+    void Draw(Element element, StringBuilder screen, string indent, bool usable)
     {
         if (element is VisualElement { IsVisible: false }) return;
         var line = Describe(element);
-        if (IsUsable(element))
+        if (usable && IsUsable(element))
         {
             numbered.Add(element);
             line = $"[{numbered.Count}] {line ?? "(tap)"}";
@@ -182,7 +185,7 @@ public sealed class Phone
             indent += "  ";
         }
         foreach (var child in Children(element))
-            Draw(child, screen, indent);
+            Draw(child, screen, indent, usable);
     }
 
     static bool IsUsable(Element element) => element is Button or ImageButton or Switch or CheckBox or InputView or ScrollView or ItemsView
@@ -276,10 +279,13 @@ public sealed class Phone
     static IEnumerable<Element> Walk(Element element) =>
         new[] { element }.Concat(((IVisualTreeElement)element).GetVisualChildren().OfType<Element>().SelectMany(Walk));
 
-    /// <summary>The window's handler: gives the app's elements a MauiContext over the app's services.</summary>
-    sealed class WindowHandler : ElementHandler<IWindow, object>
+    /// <summary>
+    /// The app's and the window's handler: gives the app's elements a MauiContext over the app's
+    /// services, where animations find their IAnimationManager.
+    /// </summary>
+    sealed class Handler<T> : ElementHandler<T, object> where T : class, IElement
     {
-        public WindowHandler(IMauiContext context) : base(new PropertyMapper<IWindow>())
+        public Handler(IMauiContext context) : base(new PropertyMapper<T>())
         {
             SetMauiContext(context);
         }

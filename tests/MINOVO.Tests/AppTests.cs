@@ -83,6 +83,23 @@ public class AppTests
     }
 
     [Fact]
+    public void SettingsReachTheReadingPage()
+    {
+        using var phone = new PhoneSession();
+        phone.Do("back");
+        phone.Do("tab SettingPage");
+        phone.Tap("(Grande)");
+        phone.Tap("(Lalezar)");
+        Assert.Contains("=== ImageSelectionPage", phone.Tap("Image de fond de lecture"));
+        Assert.Contains("=== SettingPage", phone.Tap("spla"));
+
+        phone.Do("tab CantiquePage");
+        var reading = phone.Tap("Ô Dieu fidèle");
+        Assert.Contains("(font Lalezar 20)", reading);
+        Assert.Contains("[image spla.png]", reading);
+    }
+
+    [Fact]
     public void PlanAndRecurrenceTabsOpen()
     {
         using var phone = new PhoneSession();

@@ -13,6 +13,7 @@ public partial class HymnList : ContentView
     public HymnList()
     {
         InitializeComponent();
+        MainCollectionView.Scrolled += (sender, e) => MainScrollView_Scrolled_1(sender, new ScrolledEventArgs(e.HorizontalOffset, e.VerticalOffset));
     }
 
     private async void OnShareTapped(object sender, EventArgs e)
