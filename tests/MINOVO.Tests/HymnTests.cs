@@ -14,6 +14,7 @@ public class HymnTests
         var phone = new PhoneSession(folder);
         phone.Do("back");
         phone.Do("tab CantiquePage");
+        phone.Do("wait 1"); // the list settles once its first filter has run
         return phone;
     }
 

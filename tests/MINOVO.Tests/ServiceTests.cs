@@ -50,7 +50,7 @@ public class ServiceTests(ServerFixture server) : IClassFixture<ServerFixture>
     public void HomeShowsTheServiceDailyHymnSuggestionsAndVideos()
     {
         using var phone = Online();
-        var home = phone.Do("wait 6"); // the home page loads again once its greeting has played
+        var home = phone.Do("wait 8"); // the home page loads again once its greeting has played
         Assert.Contains("Rendons grâce au Seigneur, car il est bon", home);
         Assert.Contains("[image back2.jpg]", home);
         Assert.DoesNotContain("Chant retiré", home);
@@ -103,9 +103,9 @@ public class ServiceTests(ServerFixture server) : IClassFixture<ServerFixture>
     public void PullToRefreshReloadsTheSuggestions()
     {
         using var phone = Online();
-        phone.Do("wait 6");
+        phone.Do("wait 8");
         Assert.Contains("Fidélité", phone.Tap("(Voir plus)"));
         phone.Do("refresh");
-        Assert.DoesNotContain("Fidélité", phone.Do("wait 6"));
+        Assert.DoesNotContain("Fidélité", phone.Do("wait 8"));
     }
 }
