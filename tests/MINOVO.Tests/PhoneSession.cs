@@ -80,7 +80,8 @@ sealed class PhoneSession : IDisposable
 
     public void Dispose()
     {
-        process.StandardInput.WriteLine("quit");
+        if (!process.HasExited)
+            process.StandardInput.WriteLine("quit");
         if (!process.WaitForExit(5000))
             process.Kill();
     }
