@@ -21,7 +21,7 @@ public sealed class Phone
     Page? shownPage;
 
     /// <summary>How long the phone lets the app work after a command before drawing the screen.</summary>
-    public TimeSpan Settle { get; set; } = TimeSpan.FromMilliseconds(700);
+    static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(700);
 
     public Phone(string dataFolder)
     {
