@@ -34,9 +34,11 @@ namespace MINOVO.Utils
                 }
                 catch (Exception ex)
                 {
-                    // A failed copy can leave a partial file behind, and the existence check above
-                    // then skips it on later runs.
+                    // A partial file would pass the existence check above on later runs, so it is
+                    // removed and the caller does not go on without the database.
                     Console.WriteLine("Erreur lors de la copie de la base de données : " + ex.Message);
+                    File.Delete(DatabasePath);
+                    throw;
                 }
             }
         }

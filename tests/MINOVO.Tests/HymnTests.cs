@@ -116,6 +116,23 @@ public class HymnTests
     }
 
     [Fact]
+    public async Task SlidesKeepAChorusBeforeItsMarker()
+    {
+        var folder = Directory.CreateTempSubdirectory("minovo-phone-").FullName;
+        Phone.DeviceServices.Install(folder);
+        var database = new HymnDataBase();
+        var hymn = (await database.GetItemsAsync()).Single(h => h.Num == 3);
+        hymn.LyricsFR += "\nGloire à toi, Seigneur !\n(ch)";
+        await database.SaveHymnAsync(hymn);
+
+        using var phone = HymnList(folder);
+        phone.Tap("Ô Dieu fidèle");
+        phone.Tap("presentation_white.png");
+        var next = phone.Tap("(⟩)");
+        Assert.Contains("Gloire à toi, Seigneur !", next[next.IndexOf("--- popup SlidePage ---")..]);
+    }
+
+    [Fact]
     public void AudioButtonNeedsALinkThenShowsTheInfoAndTheAudioPopup()
     {
         using var phone = HymnList();

@@ -94,7 +94,11 @@ public class ServiceTests(ServerFixture server) : IClassFixture<ServerFixture>
     public void NetworkOffThenOnShowsTheSnackbar()
     {
         using var phone = Online();
-        Assert.Contains("Mode hors ligne", phone.Do("net off"));
+        phone.Do("tab CantiquePage");
+        phone.Do("tab MainPage");
+        var off = phone.Do("net off");
+        Assert.Contains("Mode hors ligne", off);
+        Assert.Single(off.Split('\n'), line => line == "[Snackbar] Message: Mode hors ligne"); // one handler, however often the page appeared
         Assert.DoesNotContain("Mode hors ligne", phone.Do("wait 10")); // the page takes in a change once its snackbar is gone
         Assert.Contains("Connexion rétablie", phone.Do("net on"));
     }

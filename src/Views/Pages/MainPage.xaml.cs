@@ -33,6 +33,7 @@ public partial class MainPage : ContentPage
     }
 
     bool _lastInternetAvailable = true;
+    EventHandler<ConnectivityChangedEventArgs> _connectivityChanged;
     
     protected override async void OnAppearing()
     {
@@ -44,7 +45,8 @@ public partial class MainPage : ContentPage
             await ShowSnackbar("Mode hors ligne", Color.FromHex("#9db0c3"), 8000);
 
         // --- Attiva monitoraggio connessione ---
-        Connectivity.ConnectivityChanged += async (s, e) =>
+        Connectivity.ConnectivityChanged -= _connectivityChanged;
+        _connectivityChanged = async (s, e) =>
         {
             bool isNowOnline = await IsInternetAvailable();
 
@@ -61,8 +63,15 @@ public partial class MainPage : ContentPage
 
             _lastInternetAvailable = isNowOnline;
         };
+        Connectivity.ConnectivityChanged += _connectivityChanged;
 
         await SetGreetingMessage();
+    }
+
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        Connectivity.ConnectivityChanged -= _connectivityChanged;
     }
 
     private async Task<bool> IsInternetAvailable()

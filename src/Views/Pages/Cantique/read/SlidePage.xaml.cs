@@ -54,9 +54,10 @@ public partial class SlidePage : Popup
 			{
 				if (currentSlide.Length > 0)
 				{
-					// Only the text gathered since the last verse break becomes the refrain, and a
-					// later marker overwrites an earlier one.
+					// Only the text gathered since the last verse break becomes the refrain, shown as
+					// a slide of its own; a later marker overwrites an earlier one.
 					refrain = currentSlide.ToString().Trim();
+					slides.Add(refrain);
 					currentSlide.Clear();
 				}
 				continue; // Ne pas ajouter "ch" comme contenu brut
