@@ -30,6 +30,8 @@ namespace MINOVO.Utils
             }
             catch (Exception ex)
             {
+                Console.WriteLine("Erreur lors du chargement des cantiques : " + ex.Message);
+                throw;
             }
         }
     }

@@ -83,6 +83,8 @@ namespace MINOVO.ViewModels
             }
             catch (Exception ex)
             {
+                IsLoading = false;
+                System.Console.WriteLine("Erreur lors du chargement des cantiques : " + ex.Message);
             }
         }
 
@@ -240,6 +242,7 @@ namespace MINOVO.ViewModels
             _cancellationTokenSource = new CancellationTokenSource();
             var token = _cancellationTokenSource.Token;
 
+            // The filter runs on the UI thread, which owns the token source and the bound list.
             Task.Delay(DebounceDelay).ContinueWith(async _ =>
             {
                 // Checked once, when the 300 ms delay ends; a later cancellation is handled in
@@ -248,7 +251,7 @@ namespace MINOVO.ViewModels
                 {
                     await FilterHymnsAsync();
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private async Task FilterHymnsAsync()
@@ -286,7 +289,10 @@ namespace MINOVO.ViewModels
                         ).ToList();
                     }, token);
 
-                DisplayedHymns = new ObservableCollection<Hymns>(filtered);
+                // The results keep the order ToggleSort last chose.
+                DisplayedHymns = new ObservableCollection<Hymns>(_isSortingByNumber
+                    ? filtered.OrderBy(h => h.TitleFR, new AlphanumericComparer())
+                    : filtered.OrderBy(h => h.Num));
                 OnPropertyChanged(nameof(DisplayedHymns));
             }
             catch (OperationCanceledException)

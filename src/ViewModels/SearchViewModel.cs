@@ -87,9 +87,10 @@ namespace MINOVO.ViewModels
 
         private void StartAutoCycle()
         {
-            // Fires immediately and then every 4 seconds on a thread-pool thread, so the first
-            // tick moves from item 0 to item 1.
-            _timer = new Timer(_ => NextSuggestion(), null, TimeSpan.Zero, TimeSpan.FromSeconds(4));
+            // Fires immediately and then every 4 seconds, so the first tick moves from item 0 to
+            // item 1. Each tick is posted to the UI thread, where the buttons also move the index.
+            var uiContext = SynchronizationContext.Current;
+            _timer = new Timer(_ => uiContext.Post(__ => NextSuggestion(), null), null, TimeSpan.Zero, TimeSpan.FromSeconds(4));
         }
 
         private void OpenVideo()

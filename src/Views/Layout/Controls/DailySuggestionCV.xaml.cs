@@ -121,11 +121,14 @@ namespace MINOVO.Views.Layout.Controls
             {
                 DisplayedSuggestions.Add(s);
             }
+            _isExpanded = false;
+            MoreButtonText = "Voir plus";
 
             // IsLoading and MoreButtonText have plain setters, so the view only sees changes
             // through these explicit OnPropertyChanged calls.
             IsLoading = false;
             OnPropertyChanged(nameof(IsLoading));
+            OnPropertyChanged(nameof(MoreButtonText));
         }
 
         /// <summary>
@@ -149,7 +152,6 @@ namespace MINOVO.Views.Layout.Controls
                 MoreButtonText = "Voir moins";
             }
 
-            // A reload resets the list to 4 but leaves this flag as it was.
             _isExpanded = !_isExpanded;
             OnPropertyChanged(nameof(MoreButtonText));
         }

@@ -172,9 +172,9 @@ public partial class SinggingwithoutSongPage : ContentPage
 
 
     /// <summary>
-    /// async void: callers do not wait for the pulse, so a second call can overlap a running one.
+    /// The heart tap waits for this pulse before its own; the other callers do not wait.
     /// </summary>
-    public async void UpdateHeathUI()
+    public async Task UpdateHeathUI()
     {
         if (currentHymn == null) return;
         
@@ -189,7 +189,7 @@ public partial class SinggingwithoutSongPage : ContentPage
         // Inverse l'état local
         currentHymn.Liked = !currentHymn.Liked;
         //Mettre à jour la couleur du cœur
-        UpdateHeathUI();
+        await UpdateHeathUI();
 
         // Animation de zoom avant
         await heartLabel.ScaleTo(1.5, 100, Easing.CubicIn);
