@@ -1,6 +1,6 @@
 using System.Globalization;
 
-namespace MINOVO.Converters.MINOVO.Helpers
+namespace MINOVO.Converters
 {
     /// <summary>
     /// True for a non-blank string.

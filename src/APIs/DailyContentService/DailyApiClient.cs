@@ -1,8 +1,7 @@
-using MINOVO.APIs.DailyContentService;
 using MINOVO.Utils;
 using Refit;
 
-namespace MINOVO.APIs.MINOVO.APIs
+namespace MINOVO.APIs.DailyContentService
 {
     /// <summary>
     /// The Refit client of the daily-content service, at the base address setting.

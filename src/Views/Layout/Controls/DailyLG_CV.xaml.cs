@@ -49,7 +49,7 @@ public partial class DailyLG_CV : ContentView
         {
             if (await IsInternetAvailable())
             {
-                var dailySongs = await MINOVO.APIs.MINOVO.APIs.DailyApiClient.DailyService.GetDailyGCVAsync();
+                var dailySongs = await MINOVO.APIs.DailyContentService.DailyApiClient.DailyService.GetDailyGCVAsync();
                 // Only the first entry is shown; a null or empty list is treated like being
                 // offline.
                 var song = dailySongs?.FirstOrDefault();

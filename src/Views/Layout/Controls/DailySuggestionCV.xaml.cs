@@ -1,4 +1,4 @@
-using MINOVO.APIs.MINOVO.APIs;
+using MINOVO.APIs.DailyContentService;
 using MINOVO.Helpers;
 using MINOVO.Models;
 using System.Collections.ObjectModel;
