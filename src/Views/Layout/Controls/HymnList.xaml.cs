@@ -13,7 +13,7 @@ public partial class HymnList : ContentView
     public HymnList()
     {
         InitializeComponent();
-        MainCollectionView.Scrolled += (sender, e) => MainScrollView_Scrolled_1(sender, new ScrolledEventArgs(e.HorizontalOffset, e.VerticalOffset));
+        MainCollectionView.Scrolled += (sender, e) => MainCollectionView_Scrolled(sender, new ScrolledEventArgs(e.HorizontalOffset, e.VerticalOffset));
     }
 
     private async void OnShareTapped(object sender, EventArgs e)
@@ -42,7 +42,7 @@ public partial class HymnList : ContentView
     /// <summary>
     /// Sends "ShowFilterButtons" when the offset grows and "HideFilterButtons" when it shrinks.
     /// </summary>
-    private void MainScrollView_Scrolled_1(object sender, ScrolledEventArgs e)
+    private void MainCollectionView_Scrolled(object sender, ScrolledEventArgs e)
     {
         double scrollY = e.ScrollY;
 

@@ -8,7 +8,7 @@ public partial class searchBarOnline : ContentView
         InitializeComponent();
     }
 
-private void OnSearchButtunPressed(object sender, EventArgs e)
+private void OnSearchButtonPressed(object sender, EventArgs e)
 {
 }
 }

@@ -22,7 +22,7 @@ public partial class SinggingwithoutSongPage : ContentPage
             // Each set reloads every label and replays the heart pulse; the query properties may
             // arrive in either order, so whichever comes second does the full load.
             LoadHymnDetails();
-            UpdateHeathUI();
+            UpdateHeartUI();
         }
 
     }
@@ -63,7 +63,7 @@ public partial class SinggingwithoutSongPage : ContentPage
         // OnAppearing repeats the load so preference changes made on other pages (font, size,
         // theme) show on return.
         LoadHymnDetails();
-        UpdateHeathUI();
+        UpdateHeartUI();
         string savedImage = Preferences.Get("BackgroundImage", "motif");
         if (savedImage == "Aucun")
         {
@@ -174,7 +174,7 @@ public partial class SinggingwithoutSongPage : ContentPage
     /// <summary>
     /// The heart tap waits for this pulse before its own; the other callers do not wait.
     /// </summary>
-    public async Task UpdateHeathUI()
+    public async Task UpdateHeartUI()
     {
         if (currentHymn == null) return;
         
@@ -189,7 +189,7 @@ public partial class SinggingwithoutSongPage : ContentPage
         // Inverse l'état local
         currentHymn.Liked = !currentHymn.Liked;
         //Mettre à jour la couleur du cœur
-        await UpdateHeathUI();
+        await UpdateHeartUI();
 
         // Animation de zoom avant
         await heartLabel.ScaleTo(1.5, 100, Easing.CubicIn);
