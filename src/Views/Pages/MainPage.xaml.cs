@@ -156,8 +156,7 @@ public partial class MainPage : ContentPage
     
     private async Task ShowSnackbar(string message, Color backgroundColor, int durationMs = 3000)
     {
-        var consoleMessage = "[Snackbar] Message: "+ message;
-        Console.WriteLine(consoleMessage);
+        Console.WriteLine("[Snackbar] Message: " + message);
         SnackbarLabel.Text = message;
         SnackbarLayout.BackgroundColor = backgroundColor;
         SnackbarLayout.IsVisible = true;

@@ -23,7 +23,7 @@ public partial class HymnList : ContentView
         if (sender is Frame frame && frame.BindingContext is Hymns hymn)
         {
             string shareText = $"🎵 " +
-                               $"{$"*{hymn.TitleFR} / {hymn.TitleEN}*"}" +
+                               $"*{hymn.TitleFR} / {hymn.TitleEN}*" +
                                " 🎵\n\n📖 *Paroles en Français :*\n" +
                                hymn.LyricsFR +
                                "\n\n📖 *Lyrics in English :*\n" +

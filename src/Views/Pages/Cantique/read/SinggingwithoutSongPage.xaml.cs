@@ -108,8 +108,6 @@ public partial class SinggingwithoutSongPage : ContentPage
                         ? "Render Ministry to the Lord - " + SelectedHymn.NumFormatted
                         : "Other - " + SelectedHymn.NumFormatted);
             hymnReferenceLabel.Text = reference;
-            
-            hymnReferenceLabel.Text = reference;
             Author.Text = SelectedLanguage == "FR" ? (!string.IsNullOrWhiteSpace(selectedHymn.AuthorFr) ? selectedHymn.AuthorFr : "Inconnu") : (!string.IsNullOrWhiteSpace(selectedHymn.AuthorEn) ? selectedHymn.AuthorEn : "Unknown");
             // Colorer le cœur si liké
             heartLabel.TextColor = SelectedHymn.Liked ? Colors.Red : Colors.Gray;
@@ -239,7 +237,7 @@ public partial class SinggingwithoutSongPage : ContentPage
         {
             diapo.Source = "presentation_white.png";
             zoom_in.Source = "zoom_in_white.png";
-            zoom_out.Source = "zoom_out_white.png"; ;
+            zoom_out.Source = "zoom_out_white.png";
         }
     }
     private async void OnScrollViewScrolled(object sender, ScrolledEventArgs e)
