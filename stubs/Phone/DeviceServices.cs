@@ -68,12 +68,7 @@ sealed class PhoneFileSystem(string dataFolder) : IFileSystem
 /// <summary>The share sheet: prints what the app shares.</summary>
 sealed class PhoneShare : IShare
 {
-    public Task RequestAsync(ShareTextRequest request)
-    {
-        Console.WriteLine($"[share] {request.Title}: {request.Text ?? request.Uri}");
-        return Task.CompletedTask;
-    }
-
+    public Task RequestAsync(ShareTextRequest request) => Print(request.Title, request.Text ?? request.Uri);
     public Task RequestAsync(ShareFileRequest request) => Print(request.Title, request.File?.FullPath);
     public Task RequestAsync(ShareMultipleFilesRequest request) => Print(request.Title, string.Join(", ", request.Files?.Select(f => f.FullPath) ?? []));
 
