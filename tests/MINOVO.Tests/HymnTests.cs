@@ -21,6 +21,8 @@ public class HymnTests
     static string[] Titles(string screen) =>
         ByNumber.Where(screen.Contains).OrderBy(title => screen.IndexOf(title, StringComparison.Ordinal)).ToArray();
 
+    static string Slide(string screen) => screen[screen.IndexOf("--- popup SlidePage ---")..];
+
     [Fact]
     public void ListLoadsByNumberThenSortsByTitleAndRefreshSortsAgain()
     {
@@ -98,8 +100,6 @@ public class HymnTests
             Assert.Contains("(font Inria Serif 22)", phone.Tap("zoom_in_white.png"));
             for (var step = 0; step < 6; step++) phone.Tap("zoom_out_white.png");
             Assert.Contains("(font Inria Serif 10)", phone.Screen);
-
-            string Slide(string screen) => screen[screen.IndexOf("--- popup SlidePage ---")..];
             var slide = Slide(phone.Tap("presentation_white.png"));
             Assert.Contains("1. Ô Dieu fidèle, ta parole est vraie,", slide);
             Assert.DoesNotContain("2. Chaque matin", slide);
@@ -129,7 +129,7 @@ public class HymnTests
         phone.Tap("Ô Dieu fidèle");
         phone.Tap("presentation_white.png");
         var next = phone.Tap("(⟩)");
-        Assert.Contains("Gloire à toi, Seigneur !", next[next.IndexOf("--- popup SlidePage ---")..]);
+        Assert.Contains("Gloire à toi, Seigneur !", Slide(next));
     }
 
     [Fact]
